@@ -1,0 +1,9 @@
+namespace InControl
+{
+	public enum BindingSourceRejectionType
+	{
+		None,
+		DuplicateBindingOnAction,
+		DuplicateBindingOnActionSet
+	}
+}

@@ -1,0 +1,11 @@
+namespace InControl
+{
+	public enum BindingSourceType
+	{
+		None,
+		DeviceBindingSource,
+		KeyBindingSource,
+		MouseBindingSource,
+		UnknownDeviceBindingSource
+	}
+}

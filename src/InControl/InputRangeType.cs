@@ -1,0 +1,16 @@
+namespace InControl
+{
+	public enum InputRangeType
+	{
+		None,
+		MinusOneToOne,
+		OneToMinusOne,
+		ZeroToOne,
+		ZeroToMinusOne,
+		OneToZero,
+		MinusOneToZero,
+		ZeroToNegativeInfinity,
+		ZeroToPositiveInfinity,
+		Everything
+	}
+}

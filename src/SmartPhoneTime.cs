@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SmartPhoneTime : MonoBehaviour
+{
+
+    public Text timeText;
+
+    public SmartPhoneTime()
+    {
+    }
+
+    private void Start()
+    {
+        // Reads the local clock once at start; the shown time never updates afterwards.
+        var hour = System.DateTime.Now.Hour;
+        var minute = System.DateTime.Now.Minute;
+
+        var timeStr = string.Format("{0:00}:{1:00}", hour, minute);
+        timeText.text = timeStr;
+    }
+
+}
