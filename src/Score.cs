@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UI;
+using StatisticsScreen = UI.StatisticsScreen;
 using UnityEngine;
 
 public static class Score

@@ -1,5 +1,4 @@
 using System;
-using InControl.Internal;
 using UnityEngine;
 
 namespace Player

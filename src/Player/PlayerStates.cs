@@ -29,4 +29,22 @@ namespace Player
 		Threw = (1 << 10), // 1024, a tag that the player has thrown a water balloon
 		Stunned = (1 << 11), // 2048, is currently stunned by a waterballoon
     };
+
+    public static class PlayerStateExtensions
+    {
+        public static PlayerStates SetFlag(this PlayerStates states, PlayerStates flag)
+        {
+            return states | flag;
+        }
+
+        public static PlayerStates UnsetFlag(this PlayerStates states, PlayerStates flag)
+        {
+            return states & ~flag;
+        }
+
+        public static PlayerStates ToogleFlag(this PlayerStates states, PlayerStates flag)
+        {
+            return states ^ flag;
+        }
+    }
 }

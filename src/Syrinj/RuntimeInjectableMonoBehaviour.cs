@@ -1,3 +1,4 @@
+using Syrinj.Injection;
 using UnityEngine;
 
 namespace Syrinj
