@@ -13,7 +13,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { Parameters[name] = value; }
         public bool GetBool(string name) => Get<bool>(name);
         public void SetInteger(string name, int value) { Parameters[name] = value; }
-        public int GetInteger(string name) => Get<int>(name);
         public void SetFloat(string name, float value) { Parameters[name] = value; }
         public float GetFloat(string name) => Get<float>(name);
 

@@ -133,11 +133,6 @@ namespace UnityEngine
 
         public string tag { get; set; }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return _activeSelf; }

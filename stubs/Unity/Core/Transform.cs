@@ -49,19 +49,9 @@ namespace UnityEngine
             get { return rotation * Vector3.forward; }
         }
 
-        public int childCount
-        {
-            get { return _children.Count; }
-        }
-
         static Quaternion Inverse(Quaternion q)
         {
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
-        }
-
-        public Transform GetChild(int index)
-        {
-            return _children[index];
         }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
