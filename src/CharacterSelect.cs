@@ -351,9 +351,7 @@ public class CharacterSelect : MonoBehaviour
         if (Player2.Action1.WasPressed && player2PickedChar == 0)
         {
             Debug.Log("Hi, I am Player2");
-            // The first pick is searched from player 1's value, so it depends on where player 1
-            // currently sits rather than on player 2's empty slot.
-            player2PickedChar = AllCharactersSelected() ? 0 : GetPreviousFreeCharacter(player1PickedChar);
+            player2PickedChar = AllCharactersSelected() ? 0 : GetPreviousFreeCharacter(player2PickedChar);
 
 
             Debug.Log(player2PickedChar);
@@ -438,8 +436,7 @@ public class CharacterSelect : MonoBehaviour
         if (Player3.Action1.WasPressed && player3PickedChar == 0)
         {
             Debug.Log("Hi, I am Player3");
-            // Like player 2, the first pick is searched from player 1's value.
-            player3PickedChar = AllCharactersSelected() ? 0 : GetPreviousFreeCharacter(player1PickedChar);
+            player3PickedChar = AllCharactersSelected() ? 0 : GetPreviousFreeCharacter(player3PickedChar);
 
             Debug.Log(player3PickedChar);
         }
@@ -527,8 +524,7 @@ public class CharacterSelect : MonoBehaviour
         if (Player4.Action1.WasPressed && player4PickedChar == 0)
         {
             Debug.Log("Hi, I am Player4");
-            // Like players 2 and 3, the first pick is searched from player 1's value.
-            player4PickedChar = AllCharactersSelected() ? 0 : GetPreviousFreeCharacter(player1PickedChar);
+            player4PickedChar = AllCharactersSelected() ? 0 : GetPreviousFreeCharacter(player4PickedChar);
             Debug.Log(player4PickedChar);
         }
 

@@ -101,9 +101,9 @@ public class JobTests
         var menu = Get<MainMenuInteractions>("Menu");
         Run("press 1 Action2");
         Assert.Equal(MenuState.Shelf01, menu.State);
-        Run("send Menu GoToCharSelect", "press 1 Action1", "press 2 Action1");
-        Assert.Equal("char4", Get<Image>("Selector1").overrideSprite.name);
-        Assert.Equal("char3", Get<Image>("Selector2").overrideSprite.name);
+        Run("send Menu GoToCharSelect", "press 1 Action1", "press 1 DPadRight", "press 1 DPadRight", "press 2 Action1");
+        Assert.Equal("char1", Get<Image>("Selector1").overrideSprite.name);
+        Assert.Equal("char4", Get<Image>("Selector2").overrideSprite.name);
 
         var log = Log("press 2 Action1");
         Assert.Contains("Player2 Locked down Character", log);
@@ -112,8 +112,8 @@ public class JobTests
         Assert.False(Find("Ready2").activeSelf);
         Run("press 1 Action1", "press 2 Action1");
         Assert.True(Find("Ready1").activeSelf && Find("Ready2").activeSelf);
-        Assert.Equal(Characters.Blue, Game.PlayerToCharacter[PlayerID.Player1]);
-        Assert.Equal(Characters.Red, Game.PlayerToCharacter[PlayerID.Player2]);
+        Assert.Equal(Characters.Green, Game.PlayerToCharacter[PlayerID.Player1]);
+        Assert.Equal(Characters.Blue, Game.PlayerToCharacter[PlayerID.Player2]);
         Assert.Equal(2, Game.PlayerToCharacter.Count);
         Run("wait 1.1");
         Assert.Equal(MenuState.ArenaSelect, menu.State);
@@ -299,17 +299,17 @@ public class JobTests
         var old = ScoreToWin(1);
         try
         {
-            Knock(1, 2);
-            Run("touch Player2 Water");
+            Knock(2, 1);
+            Run("touch Player1 Water");
             Assert.Equal(GameStates.GameFinished, Game.State);
             Assert.True(Triggered("Confetti", "startConfetti"));
-            Assert.Equal("Player1\nScore: 1", Get<Text>("Card1").text);
-            Assert.Equal("win4", Get<Image>("Card1").sprite.name);
-            Assert.Equal("Player2\nScore: 0", Get<Text>("Card2").text);
-            Assert.Equal("loss3", Get<Image>("Card2").sprite.name);
+            Assert.Equal("Player2\nScore: 1", Get<Text>("Card1").text);
+            Assert.Equal("win3", Get<Image>("Card1").sprite.name);
+            Assert.Equal("Player1\nScore: 0", Get<Text>("Card2").text);
+            Assert.Equal("loss4", Get<Image>("Card2").sprite.name);
             Assert.False(Find("Card3").activeSelf);
-            Assert.Equal("wintext4", Get<Image>("WinText").sprite.name);
-            Assert.True(Voice("win4_"));
+            Assert.Equal("wintext3", Get<Image>("WinText").sprite.name);
+            Assert.True(Voice("win3_"));
             Assert.Equal(0f, Get<CanvasGroup>("MatchStats").alpha);
             Run("wait 5.1");
             Assert.Equal(1f, Get<CanvasGroup>("MatchStats").alpha);
@@ -317,7 +317,7 @@ public class JobTests
             Run("send MatchStats " + choice, "wait 0.1");
             Assert.Equal(scene, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(1, Game.Round);
-            Assert.Equal(0, Score.GetCurrentRoundScore(PlayerID.Player1));
+            Assert.Equal(0, Score.GetCurrentRoundScore(PlayerID.Player2));
         }
         finally
         {

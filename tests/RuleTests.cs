@@ -88,25 +88,26 @@ public class RuleTests
 
     #region CharacterSelect
 
+    /// <summary>
+    /// Player 1 picks and moves either after the others' first picks or, with movesFirst, before
+    /// them; a first pick searches down from the player's own empty slot.
+    /// </summary>
     [Theory]
-    [InlineData(2, "DPadLeft", "char2")]
-    [InlineData(2, "DPadLeft DPadLeft", "char1")]
-    [InlineData(2, "DPadLeft DPadRight", "char4")]
-    [InlineData(2, "DPadRight", "none")]
-    [InlineData(4, "DPadLeft", "none")]
-    public void CharacterSelect_WalkSkipsTakenCharacters(int pads, string moves, string sprite)
+    [InlineData(2, false, "DPadLeft", "char2 char3")]
+    [InlineData(2, false, "DPadLeft DPadLeft", "char1 char3")]
+    [InlineData(2, false, "DPadLeft DPadRight", "char4 char3")]
+    [InlineData(2, false, "DPadRight", "none char3")]
+    [InlineData(4, false, "DPadLeft", "none char3 char2 char1")]
+    [InlineData(4, true, "DPadRight DPadRight", "char1 char4 char3 char2")]
+    public void CharacterSelect_WalkSkipsTakenCharacters(int pads, bool movesFirst, string moves, string sprites)
     {
         ToCharacterSelect(pads);
-        for (int p = 1; p <= pads; p++)
-        {
-            Run("press " + p + " Action1");
-        }
-        foreach (var move in moves.Split(' '))
-        {
-            Run("press 1 " + move);
-        }
-        Assert.Equal(sprite, Get<Image>("Selector1").overrideSprite.name);
-        Assert.Equal("char3", Get<Image>("Selector2").overrideSprite.name);
+        Run("press 1 Action1");
+        var others = Enumerable.Range(2, pads - 1).Select(p => "press " + p + " Action1").ToArray();
+        var walk = moves.Split(' ').Select(move => "press 1 " + move).ToArray();
+        Run(movesFirst ? walk : others);
+        Run(movesFirst ? others : walk);
+        Assert.Equal(sprites, string.Join(" ", Enumerable.Range(1, pads).Select(p => Get<Image>("Selector" + p).overrideSprite.name)));
     }
 
     [Theory]
