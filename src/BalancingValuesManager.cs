@@ -21,9 +21,8 @@ public static class BalancingValuesManager
         }
         set
         {
-            // Assigning before the first read does not stop the getter from replacing this with
-            // the file.
             _balancingValues = value;
+            _alreadyLoaded = true;
         }
     }
 }

@@ -254,8 +254,8 @@ public class CharacterSelect : MonoBehaviour
             Debug.Log(player1PickedChar);
         }
 
-        // With player 1 not ready, Action2 leaves character select for the main shelf and hides
-        // every ready marker; only player 1 has this route back.
+        // With player 1 not ready, Action2 leaves character select for the main shelf and
+        // un-readies every player; only player 1 has this route back.
         if (Player1.Action2.WasPressed & player1ready == false)
         {
             menu.PlayFaceButtonSound();
@@ -263,6 +263,9 @@ public class CharacterSelect : MonoBehaviour
             ready2.SetActive(false);
             ready3.SetActive(false);
             ready4.SetActive(false);
+            player2ready = false;
+            player3ready = false;
+            player4ready = false;
 
             menu.State = MenuState.Shelf01;
             
@@ -668,7 +671,7 @@ public class CharacterSelect : MonoBehaviour
 
         }
 
-        if (InControl.InputManager.Devices.Count == 4)
+        if (InControl.InputManager.Devices.Count >= 4)
 
         {
             if (player1PickedChar == player2PickedChar || player2PickedChar == player3PickedChar || player1PickedChar == player3PickedChar || player1PickedChar == player4PickedChar ||  player2PickedChar == player4PickedChar || player3PickedChar == player4PickedChar)

@@ -25,6 +25,10 @@ public class CollectableEffect : MonoBehaviour {
             return;
         }
         _launcher = other.gameObject.GetComponent<WaterbombLauncherControl>();
+        if (_launcher == null)
+        {
+            return;
+        }
         // A full launcher leaves the crate in place; it plays the "full" animation for 0.3 seconds
         // instead.
         if (_launcher.Ammunition == 5)

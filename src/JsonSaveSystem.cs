@@ -34,8 +34,8 @@ public static class JsonSaveSystem {
     public static T Load<T>(string fileName) {
         if (!DoesDataExist(fileName))
         {
-            // A missing file is created from default(T) first, so the open below finds a file.
-            Save(default(T), fileName);
+            // A missing file is created from a new T first, so the open below finds a file.
+            Save(Activator.CreateInstance<T>(), fileName);
         }
 
         using (var streamReader = new FileStream(GetDataPath(fileName), FileMode.Open)) {

@@ -138,10 +138,9 @@ public class MainMenuInteractions : MonoBehaviour
 
    
     /// <summary>
-    /// Runs on the physics tick, so a WasPressed edge might be missed or seen twice depending on
-    /// frame and fixed-step timing.
+    /// Runs once per frame, as InControl's WasPressed edges do.
     /// </summary>
-    private void FixedUpdate () 
+    private void Update () 
 	{
         Inputs();
     }

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public static class ScreenShaker
 {
@@ -8,6 +9,12 @@ public static class ScreenShaker
 
     private static float _endTime;
     private static bool _isShaking;
+
+    static ScreenShaker()
+    {
+        // Unloading the scene destroys the coroutine host, so its completion callback never runs.
+        SceneManager.sceneUnloaded += scene => OnShakeEnded();
+    }
 
     public static void Shake()
     {
@@ -26,8 +33,6 @@ public static class ScreenShaker
         }
 
         _isShaking = true;
-        // The flag is cleared only by the completion callback; if the coroutine host is destroyed
-        // mid-shake, later shakes only extend time.
         StaticCoroutine.DoCoroutine(ShakeScreen(), OnShakeEnded);
     }
 

@@ -192,12 +192,20 @@ public class JobTests
         Assert.True(Has(1, PlayerStates.Jumping));
         Assert.True(Get<Rigidbody>("Player1").velocity.y > 0);
         Assert.Equal(90f, yaw, 1);
+
+        // Off the stage and fallen beside it, Player2 touches the stage's side at body height.
+        Run("part Player2 " + Stage());
+        P(2).transform.position = Find(Stage()).transform.position + Vector3.down;
+        Run("touch Player2 " + Stage());
+        Assert.False(Has(2, PlayerStates.Grounded));
     }
 
     [Fact]
     public void J08_DashCooldownKnockbackAndOpposedStun()
     {
         EnterArena(2);
+        Run("key I");
+        Assert.False(Has(1, PlayerStates.Stunned));
         var dash = Get<Dash>("Player1");
         var start = P(1).transform.position;
         Run("press 1 LeftBumper");
@@ -328,7 +336,7 @@ public class JobTests
     [Fact]
     public void J12_MenuButtonPausesAndResumes()
     {
-        EnterArena(2);
+        EnterArena(3);
         Run("press 1 Menu");
         Assert.Equal(GameStates.Paused, Game.State);
         Assert.Equal(0f, Time.timeScale);
@@ -342,9 +350,16 @@ public class JobTests
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0f, Get<CanvasGroup>("Pause").alpha);
 
-        Run("press 1 Menu", "send Pause LoadTitleScreen", "wait 0.1");
+        // Leaving for the title while the screen shakes does not stop the next match's shakes.
+        Knock(1, 3);
+        Run("touch Player3 Water", "press 1 Menu", "send Pause LoadTitleScreen", "wait 0.1");
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(1f, Time.timeScale);
+        EnterArena(2);
+        var camera = Find("Camera").transform.position;
+        Knock(1, 2);
+        Run("touch Player2 Water");
+        Assert.NotEqual(camera, Find("Camera").transform.position);
     }
 
     [Fact]

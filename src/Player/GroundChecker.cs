@@ -26,7 +26,7 @@ namespace Player {
             var capsuleCollider = GetComponent<CapsuleCollider> ();
             // Vertical offset used to decide whether a contact point is low enough to count as
             // under the feet.
-            _distanceToFeet = capsuleCollider.center.y + capsuleCollider.contactOffset - capsuleCollider.height;
+            _distanceToFeet = capsuleCollider.height / 2 - capsuleCollider.center.y - capsuleCollider.contactOffset;
         }
 
         public void OnCollisionEnter(Collision collision) {

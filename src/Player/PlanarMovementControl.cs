@@ -38,7 +38,7 @@ namespace Player {
 					}
 				}
 
-        public void Update() {
+        public void FixedUpdate() {
             if (_playerActor.State != PlayerStates.Knockbacked && _playerActor.State != PlayerStates.Dashing && Game.State == GameStates.MainGame) {
                 Move(_playerInput.CurrentInput.LeftStick.y, _playerInput.CurrentInput.LeftStick.x);
             }

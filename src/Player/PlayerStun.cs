@@ -21,7 +21,8 @@ namespace Player
 
         private void Update()
         {
-            if (Input.GetKeyDown(KeyCode.I)) {
+            // The I key is a development shortcut that release builds ignore.
+            if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.I)) {
                 Stun(2);
             }
         }

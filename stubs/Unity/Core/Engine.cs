@@ -515,6 +515,7 @@ namespace UnityEngine
             foreach (var go in Objects.Where(go => go.transform.parent == null && !go._dontDestroy)) DestroyNow(go);
             _contacts.Clear();
             _ending.Clear();
+            if (ActiveScene.name != null) SceneManager.Unloaded(ActiveScene);
             ActiveScene = new Scene(buildIndex, _scenes[buildIndex].Name);
             Time.timeSinceLevelLoad = 0f;
             Build(_scenes[buildIndex].Build);

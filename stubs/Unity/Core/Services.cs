@@ -135,6 +135,14 @@ namespace UnityEngine
 
     public static class Debug
     {
+        /// <summary>
+        /// False: the start program plays as a release build.
+        /// </summary>
+        public static bool isDebugBuild
+        {
+            get { return false; }
+        }
+
         public static void Log(object message)
         {
             Console.WriteLine(message);
@@ -182,8 +190,15 @@ namespace UnityEngine
     }
 }
 
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0>(T0 arg0);
+}
+
 namespace UnityEngine.SceneManagement
 {
+    using UnityEngine.Events;
+
     public struct Scene
     {
         internal Scene(int buildIndex, string name)
@@ -206,6 +221,13 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
+        public static event UnityAction<Scene> sceneUnloaded;
+
+        internal static void Unloaded(Scene scene)
+        {
+            if (sceneUnloaded != null) sceneUnloaded(scene);
+        }
+
         public static Scene GetActiveScene()
         {
             return Engine.ActiveScene;
