@@ -4,10 +4,6 @@ public class ScoreUi : MonoBehaviour
 {
     private GUIStyle _style;
 
-    public ScoreUi()
-    {
-    }
-
     public void Awake()
     {
         // The style is built here but never read within this class.

@@ -6,10 +6,6 @@ public class SmartPhoneTime : MonoBehaviour
 
     public Text timeText;
 
-    public SmartPhoneTime()
-    {
-    }
-
     private void Start()
     {
         // Reads the local clock once at start; the shown time never updates afterwards.

@@ -6,10 +6,6 @@ public class StageSelector : MonoBehaviour
 {
     public GameObject[] Stages;
 
-    public StageSelector()
-    {
-    }
-
     public static event Action<Stage> OnStageSelected;
 
     private void Awake()

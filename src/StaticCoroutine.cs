@@ -4,10 +4,6 @@ using UnityEngine;
 
 public sealed class StaticCoroutine : MonoBehaviour
 {
-    public StaticCoroutine()
-    {
-    }
-
     /// <summary>
     /// The latest awakened instance wins; destroying any instance clears it, even if another still
     /// exists.

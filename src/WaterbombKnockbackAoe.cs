@@ -11,10 +11,6 @@ public sealed class WaterbombKnockbackAoe : MonoBehaviour
     /// </summary>
     private LayerMask _originalPlayerLayerMask = 0;
 
-    public WaterbombKnockbackAoe()
-    {
-    }
-
     public LayerMask OriginalPlayerLayerMask
     {
         set { _originalPlayerLayerMask = value; }

@@ -12,10 +12,6 @@ namespace Sound
         private static BattleMusic _instance;
         private string _originalSceneName = string.Empty;
 
-        public BattleMusic()
-        {
-        }
-
         public AudioClip start;
 
         public AudioClip loop;
