@@ -11,7 +11,7 @@ public static class AudioClipUtil
     public static AudioSource PlayOnce(this AudioClip clip, AudioMixerGroup outputGroup = null, float destroyDelayModifier = 0)
     {
         var holder = new GameObject("[Temp] AudioSource: " + clip.name);
-        var audioSource = holder.AddComponent<AudioSource>() as AudioSource;
+        var audioSource = holder.AddComponent<AudioSource>();
         audioSource.clip = clip;
         audioSource.outputAudioMixerGroup = outputGroup;
             

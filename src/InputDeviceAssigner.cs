@@ -91,8 +91,7 @@ public class InputDeviceAssigner : MonoBehaviour
 			return null;
 		}
 		// SingleOrDefault throws if two players hold the same device.
-		var playerInput = _playerInputs.SingleOrDefault((playerInput1) => IsPlayerInputAssignedToInputDevice(inputDevice, playerInput1));
-		return playerInput;
+		return _playerInputs.SingleOrDefault((playerInput1) => IsPlayerInputAssignedToInputDevice(inputDevice, playerInput1));
 	}
 
 	static bool IsPlayerInputAssignedToInputDevice(InputDevice inputDevice, PlayerInput playerInput)

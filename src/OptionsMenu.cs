@@ -76,7 +76,6 @@ class OptionsMenu : MonoBehaviour
             // Converts linear 0..1 into decibels and clamps to -80..0 dB. For example, 0.5 gives
             // about -6 dB, 1 gives 0, and 0 gives negative infinity from Log10, which the clamp
             // turns into -80.
-            float volume = Mathf.Clamp(20f * Mathf.Log10(value), -80f, 0f);
-            return volume;
+            return Mathf.Clamp(20f * Mathf.Log10(value), -80f, 0f);
         }
 }

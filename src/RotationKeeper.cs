@@ -29,7 +29,6 @@ public class RotationKeeper : MonoBehaviour
         _y = KeepYRotation ? _y : transform.rotation.eulerAngles.y;
         _z = KeepZRotation ? _z : transform.rotation.eulerAngles.z;
 
-        var rotation = Quaternion.Euler(_x, _y, _z);
-        transform.rotation = rotation;
+        transform.rotation = Quaternion.Euler(_x, _y, _z);
     }
 }

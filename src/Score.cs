@@ -257,8 +257,7 @@ public static class Score
 
         public bool HasPlayerWon()
         {
-            var playerWon = _playerScores.Any(x => x.Value >= BalancingValuesManager.BalancingValues.ScoreToWin);
-            return playerWon;
+            return _playerScores.Any(x => x.Value >= BalancingValuesManager.BalancingValues.ScoreToWin);
         }
 
         public Player.PlayerID VictoriousPlayer

@@ -12,8 +12,7 @@ public class SmartPhoneTime : MonoBehaviour
         var hour = System.DateTime.Now.Hour;
         var minute = System.DateTime.Now.Minute;
 
-        var timeStr = string.Format("{0:00}:{1:00}", hour, minute);
-        timeText.text = timeStr;
+        timeText.text = string.Format("{0:00}:{1:00}", hour, minute);
     }
 
 }

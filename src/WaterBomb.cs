@@ -94,7 +94,7 @@ public class WaterBomb : MonoBehaviour
     {
         AudioClipUtil.PlayOnce(HitSound, Sfx);
         Instantiate(ExplosionParticlesPrefab, transform.position, ExplosionParticlesPrefab.transform.rotation);
-        GameObject aoe = (GameObject)Instantiate(WaterbombKnockbackAoePrefab, transform.position, Quaternion.identity);
+        GameObject aoe = Instantiate(WaterbombKnockbackAoePrefab, transform.position, Quaternion.identity);
         WaterbombKnockbackAoe aoeComponent = aoe.GetComponent<WaterbombKnockbackAoe>();
         aoeComponent.OriginalPlayerLayerMask = LayerOfPlayerOriginallyLaunchedFrom;
     }

@@ -92,7 +92,7 @@ namespace Player {
 
 		private bool AreBeginnConditionsSatisfied() {
 			// A dash can only start on the ground, during MainGame and with no cooldown running.
-			return _playerActor.State != PlayerStates.Knockbacked && _playerActor.State == PlayerStates.Grounded && _playerActor.State != PlayerStates.Stunned && _playerActor.State != PlayerStates.Stunned
+			return _playerActor.State != PlayerStates.Knockbacked && _playerActor.State == PlayerStates.Grounded && _playerActor.State != PlayerStates.Stunned
 				&& Game.State == GameStates.MainGame && !_cooldownIsActive && (_playerInput.CurrentInput.Button1WasPressed || _playerInput.CurrentInput.LeftBumperWasPressed || _playerInput.CurrentInput.LeftTriggerWasPressed);
 		}
 
@@ -188,7 +188,7 @@ namespace Player {
 		}
 
 		private void CreateKnockback(Collision collision, GameObject aoePrefab) {
-        GameObject dashKnockBackAoe = (GameObject) Instantiate(aoePrefab, transform.position, Quaternion.identity);
+        GameObject dashKnockBackAoe = Instantiate(aoePrefab, transform.position, Quaternion.identity);
         DashKnockbackAoe dashKnockbackAoe = dashKnockBackAoe.GetComponent<DashKnockbackAoe>();
         // The dasher's layer is stored so receivers can tell who caused the knockback.
         dashKnockbackAoe.OriginalPlayerLayerMask = gameObject.layer;

@@ -21,7 +21,7 @@ namespace Player {
             Score.OnPlayerKilledByPlayer(_playerActor.PlayerId, _knockbackReceiver.GetPlayerIdOfLastAttacker());
             ScreenShaker.Shake();
             
-            var effect = (GameObject)Instantiate(EliminationEffect, transform.position, Quaternion.identity);
+            var effect = Instantiate(EliminationEffect, transform.position, Quaternion.identity);
             var elimiantion = effect.GetComponent<Elimination>();
             elimiantion.Populate(_playerActor.PlayerId, _knockbackReceiver.GetPlayerIdOfLastAttacker());
         }

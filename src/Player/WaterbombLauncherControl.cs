@@ -96,7 +96,7 @@ namespace Player
             Ammunition--;
 
             _playerActor.State += PlayerStates.Threw;
-            var bombGameObject = Instantiate(_waterbomb, transform.position, _rigidbody.rotation) as GameObject;
+            var bombGameObject = Instantiate(_waterbomb, transform.position, _rigidbody.rotation);
             if (bombGameObject == null) {
                 return;
             }

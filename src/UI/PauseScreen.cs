@@ -114,9 +114,7 @@ namespace UI
         static float VolumeFromLinearToDecibel(float value)
         {
             // 20·log10: 1 gives 0 dB, 0.5 about -6 dB; 0 gives -infinity, clamped to -80.
-            float level = Mathf.Clamp(20.0f * Mathf.Log10(value), -80.0f, 0.0f);
-
-            return level;
+            return Mathf.Clamp(20.0f * Mathf.Log10(value), -80.0f, 0.0f);
         }
 
         public void LoadTitleScreen()
