@@ -710,9 +710,9 @@ public class CharacterSelect : MonoBehaviour
     /// Takes a character id 1..4 and plays one of that character's first two clips on that
     /// character's own audio source; 0 plays nothing.
     /// </summary>
-    private void PlayCharacterSound(int temp) {
+    private void PlayCharacterSound(int character) {
 
-        if (temp == 1)
+        if (character == 1)
         {
             // Random.Range with ints excludes the upper bound, so n is 0 or 1 and each clip array
             // needs at least two entries.
@@ -722,21 +722,21 @@ public class CharacterSelect : MonoBehaviour
             audioSource[0].Play();
         }
 
-        else if (temp == 2)
+        else if (character == 2)
         {
             int n = Random.Range(0, 2);
             audioSource[1].clip = jaySelected[n];
             audioSource[1].Play();
         }
 
-        else if (temp == 3)
+        else if (character == 3)
         {
             int n = Random.Range(0, 2);
             audioSource[2].clip = scratchSelected[n];
             audioSource[2].Play();
         }
 
-        else if (temp == 4)
+        else if (character == 4)
         {
             int n = Random.Range(0, 2);
             audioSource[3].clip = lesterSelected[n];

@@ -55,7 +55,7 @@ public class CollectableSpawner : MonoBehaviour
         while (Game.State == GameStates.MainGame)
         {
             var spawnPoints = _stage.GetCollectableSpawnPoints();
-            int _spawnedCollectableCount = 0;
+            int spawnedCollectableCount = 0;
             startTime = Time.timeSinceLevelLoad;
             System.Func<float> currentTimeProgress = () => Time.timeSinceLevelLoad - startTime;
 
@@ -68,7 +68,7 @@ public class CollectableSpawner : MonoBehaviour
 
                 // At most one crate spawns per 0.25-second tick, so a jump in the target is caught
                 // up over several ticks.
-                if (_spawnedCollectableCount < newCollectableCountTarget)
+                if (spawnedCollectableCount < newCollectableCountTarget)
                 {
                     // The integer overload excludes the upper bound.
                     int randomIndex = Random.Range(0, spawnPoints.Count);
@@ -82,7 +82,7 @@ public class CollectableSpawner : MonoBehaviour
                     spawnPoints.RemoveAt(randomIndex);
                     var spawnedCollectable = Instantiate(CoolerBoxPrefab);
                     spawnedCollectable.transform.position = possiblePosition;
-                    _spawnedCollectableCount++;
+                    spawnedCollectableCount++;
                 }
 
                 yield return new WaitForSeconds(0.25f);

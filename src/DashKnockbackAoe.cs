@@ -17,11 +17,11 @@ public class DashKnockbackAoe : MonoBehaviour
         set { _originalPlayerLayerMask = value; }
     }
 
-    private Collision _orignalCollision;
+    private Collision _originalCollision;
 
     public Collision OriginalCollision
     {
-        set { _orignalCollision = value; }
+        set { _originalCollision = value; }
     }
 
     protected float DashKnockbackAoeDistancePerSecond;
@@ -84,7 +84,7 @@ public class DashKnockbackAoe : MonoBehaviour
         if (knockbackable != null)
         {
             var knockbackParameters = new KnockbackParameters(DashKnockbackAoeDistancePerSecond,
-                _orignalCollision.contacts[0].normal *-1, _originalPlayerLayerMask, BalancingValuesManager.BalancingValues.DashStunDuration, initialKnockback);
+                _originalCollision.contacts[0].normal *-1, _originalPlayerLayerMask, BalancingValuesManager.BalancingValues.DashStunDuration, initialKnockback);
             knockbackable.ReceiveDashKnockback(knockbackParameters);
         }
     }

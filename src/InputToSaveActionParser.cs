@@ -43,7 +43,7 @@ public class InputToSaveActionParser : MonoBehaviour {
         Debug.Log("Load Successful");
         var loadedBalancingValues = JsonSaveSystem.Load<BalancingValues>(DataName);
         BalancingValues = loadedBalancingValues;
-        if (loadedBalancingValues.Equals(_balancinvValuesBeforeSaving))
+        if (loadedBalancingValues.Equals(_balancingValuesBeforeSaving))
         {
             Debug.LogError("corrupted save or no save");
             return;
@@ -51,5 +51,5 @@ public class InputToSaveActionParser : MonoBehaviour {
         
     }
 
-    private BalancingValues _balancinvValuesBeforeSaving;
+    private BalancingValues _balancingValuesBeforeSaving;
 }

@@ -9,10 +9,10 @@ public static class JsonSaveSystem {
 
     public static bool Save(object data, string fileName) {
         // FileMode.Create empties an existing file before the new JSON is written.
-        using (var streamReader = new FileStream(GetDataPath(fileName), FileMode.Create))
+        using (var fileStream = new FileStream(GetDataPath(fileName), FileMode.Create))
         {
             try {
-                using (var sw = new StreamWriter(streamReader))
+                using (var sw = new StreamWriter(fileStream))
                 {
                     // The second argument indents the output.
                     var json = JsonUtility.ToJson(data, true);
@@ -38,10 +38,10 @@ public static class JsonSaveSystem {
             Save(Activator.CreateInstance<T>(), fileName);
         }
 
-        using (var streamReader = new FileStream(GetDataPath(fileName), FileMode.Open)) {
+        using (var fileStream = new FileStream(GetDataPath(fileName), FileMode.Open)) {
             try
             {
-                using (var sr = new StreamReader(streamReader))
+                using (var sr = new StreamReader(fileStream))
                 {
                     var json = sr.ReadToEnd();
                         

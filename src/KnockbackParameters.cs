@@ -8,7 +8,7 @@ public struct KnockbackParameters
     private readonly float _force;
     private readonly Vector3 _collisionVector;
 	private readonly LayerMask _originalPlayerLayerMask;
-	private readonly bool _initialKnockabck;
+	private readonly bool _initialKnockback;
 	private readonly WaterbombKnockbackAoe _originator;
     private readonly float _stunDuration;
 
@@ -16,13 +16,13 @@ public struct KnockbackParameters
 	/// originator is only set for waterbomb knockbacks and is used to cancel repeated hits from the
 	/// same area.
 	/// </summary>
-	public KnockbackParameters(float force, Vector3 collisionVector, LayerMask originalPlayerLayerMask, float stunDuration, bool initialKnockabck = false, WaterbombKnockbackAoe originator = null)
+	public KnockbackParameters(float force, Vector3 collisionVector, LayerMask originalPlayerLayerMask, float stunDuration, bool initialKnockback = false, WaterbombKnockbackAoe originator = null)
 	{
         _force = force;
         _collisionVector = collisionVector;
         _originalPlayerLayerMask = originalPlayerLayerMask;
         _stunDuration = stunDuration;
-		_initialKnockabck = initialKnockabck;
+		_initialKnockback = initialKnockback;
 		_originator = originator;
     }
 
@@ -46,9 +46,9 @@ public struct KnockbackParameters
         get { return _originalPlayerLayerMask; }
     }
 
-	public bool InitialKnockabck 
+	public bool InitialKnockback 
 	{
-		get { return _initialKnockabck; }
+		get { return _initialKnockback; }
 	}
 
 	public WaterbombKnockbackAoe Originator

@@ -125,10 +125,10 @@ public class MainMenuInteractions : MonoBehaviour
 
         fade.SetActive(false);
 
-        DeactiveAnimators();
+        DeactivateAnimators();
     }
 
-    private void DeactiveAnimators()
+    private void DeactivateAnimators()
     {
         cameraAnimator.enabled = false;
         lockerDoorAnimator.enabled = false;

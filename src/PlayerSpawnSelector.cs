@@ -23,11 +23,11 @@ public class PlayerSpawnSelector : MonoBehaviour
         StageSelector.OnStageSelected -= OnStageSelected;
     }
 
-    private void OnStageSelected(Stage obj)
+    private void OnStageSelected(Stage stage)
     {
         // The list is consumed by RemoveAt below; the stage must provide at least as many points
         // as there are players or Random.Range indexes an empty list.
-        _spawnpoints = obj.GetPlayerSpawnPoints();
+        _spawnpoints = stage.GetPlayerSpawnPoints();
         AssignCharacter();
     }
 

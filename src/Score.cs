@@ -36,7 +36,7 @@ public static class Score
 				// The scored voice line is skipped on the winning kill, presumably so it doesn't
 				// overlap the victory handling.
 				if (! _currentRoundScore.HasPlayerWon() )
-					VoiceClips.Instance.PlayRamdomScored (Game.PlayerToCharacter[killer]);
+					VoiceClips.Instance.PlayRandomScored (Game.PlayerToCharacter[killer]);
             }
             else
             {

@@ -31,27 +31,27 @@ public class VoiceClips : MonoBehaviour
         Instance = this;
     }
 
-    public void PlayRamdomDash(Characters character)
+    public void PlayRandomDash(Characters character)
     {
         PlayRandom(character, x => x.Dash);
     }
 
-    public void PlayRamdomThrow(Characters character)
+    public void PlayRandomThrow(Characters character)
     {
         PlayRandom(character, x => x.Throw);
     }
 
-    public void PlayRamdomHit(Characters character)
+    public void PlayRandomHit(Characters character)
     {
         PlayRandom(character, x => x.Hit);
     }
 
-    public void PlayRamdomScored(Characters character)
+    public void PlayRandomScored(Characters character)
     {
         PlayRandom(character, x => x.Scored);
     }
 
-    public void PlayRamdomCharacterWin(Characters character)
+    public void PlayRandomCharacterWin(Characters character)
     {
         PlayRandom(character, x => x.Win);
     }

@@ -34,11 +34,11 @@ public class WaveGen : MonoBehaviour
 
     private void Update()
     {
-        TranformMeshWithSinWaveAndPerlinNoise();
+        TransformMeshWithSinWaveAndPerlinNoise();
         ScrollTextures();
     }
 
-    private void TranformMeshWithSinWaveAndPerlinNoise()
+    private void TransformMeshWithSinWaveAndPerlinNoise()
     {
         var vertices = new Vector3[_originalMesh.Length];
         for (var i = 0; i < vertices.Length; i++)

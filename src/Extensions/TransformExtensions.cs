@@ -11,10 +11,10 @@ namespace Extensions
         /// Instantiates the model and parents it here; with worldPositionStays false its position
         /// is kept as a local offset.
         /// </summary>
-        public static void AddChild(this Transform transform, string childNameStart, GameObject newCharcterModel,
+        public static void AddChild(this Transform transform, string childNameStart, GameObject newCharacterModel,
             bool worldPositionStays = false)
         {
-            var newModel = Object.Instantiate(newCharcterModel);
+            var newModel = Object.Instantiate(newCharacterModel);
             newModel.transform.SetParent(transform, worldPositionStays);
         }
 

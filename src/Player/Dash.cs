@@ -86,7 +86,7 @@ namespace Player {
 
 			} else {
 				UpdateDashDirection();
-				MoveAlongnDashDirection();
+				MoveAlongDashDirection();
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace Player {
 		private void BeginnDashing() {
 			_playerActor.State += PlayerStates.Dashing;
 			_startPosition = transform.position;
-            VoiceClips.Instance.PlayRamdomDash(Game.PlayerToCharacter[_playerActor.PlayerId]);
+            VoiceClips.Instance.PlayRandomDash(Game.PlayerToCharacter[_playerActor.PlayerId]);
         }
 
 		private bool IsDashing() {
@@ -152,7 +152,7 @@ namespace Player {
 			_playerRotationControl.RotateTowardsDirection(rotationDirection.xz());
 		}
 
-		private void MoveAlongnDashDirection() {
+		private void MoveAlongDashDirection() {
 			var movementVector = transform.forward * BalancingValuesManager.BalancingValues.DashSpeed * Time.deltaTime;
 			_rigidbody.MovePosition(_rigidbody.position + movementVector);
 		}
@@ -188,8 +188,8 @@ namespace Player {
 		}
 
 		private void CreateKnockback(Collision collision, GameObject aoePrefab) {
-        GameObject dashKnockBackAoe = Instantiate(aoePrefab, transform.position, Quaternion.identity);
-        DashKnockbackAoe dashKnockbackAoe = dashKnockBackAoe.GetComponent<DashKnockbackAoe>();
+        GameObject dashKnockbackAoeObject = Instantiate(aoePrefab, transform.position, Quaternion.identity);
+        DashKnockbackAoe dashKnockbackAoe = dashKnockbackAoeObject.GetComponent<DashKnockbackAoe>();
         // The dasher's layer is stored so receivers can tell who caused the knockback.
         dashKnockbackAoe.OriginalPlayerLayerMask = gameObject.layer;
         dashKnockbackAoe.OriginalCollision = collision;

@@ -22,7 +22,7 @@ namespace Player {
 		private LayerMask _lastPlayerToKnockback;
 
 		bool _setKnockbackLastPhysicsUpdate;
-		private readonly List<WaterbombKnockbackAoe> _canceldKockbbacksAoes = new List<WaterbombKnockbackAoe>(); 
+		private readonly List<WaterbombKnockbackAoe> _cancelledKnockbackAoes = new List<WaterbombKnockbackAoe>(); 
         public void FixedUpdate() {
         // Knockbacked lasts only for physics steps in which a knockback was applied in the
         // previous step.
@@ -41,7 +41,7 @@ namespace Player {
 			if (CancelKnockback(knockbackParameters)) {
 				_setKnockbackLastPhysicsUpdate = false;
 				// Once cancelled, every later hit from the same waterbomb area is ignored as well.
-				_canceldKockbbacksAoes.Add(knockbackParameters.Originator);
+				_cancelledKnockbackAoes.Add(knockbackParameters.Originator);
 				return;
 			}
 			_setKnockbackLastPhysicsUpdate = true;
@@ -54,7 +54,7 @@ namespace Player {
 		    // The hit voice clip only plays when the attacker differs from the last one, so
 		    // repeated hits stay quiet.
 		    if (_lastPlayerToKnockback != (1 << knockbackParameters.OriginalPlayerLayerMask.value)) {
-                VoiceClips.Instance.PlayRamdomHit(Game.PlayerToCharacter[_playerActor.PlayerId]);
+                VoiceClips.Instance.PlayRandomHit(Game.PlayerToCharacter[_playerActor.PlayerId]);
             }
 				// The layer index is turned into a one-bit mask; layer 9 becomes 1 << 9 = 512.
 				_lastPlayerToKnockback = (LayerMask)(1 << knockbackParameters.OriginalPlayerLayerMask.value);
@@ -87,7 +87,7 @@ namespace Player {
 			if (_playerActor.State != PlayerStates.Knockbacked) {
 		    _playerActor.State += PlayerStates.Knockbacked;
                 if (_lastPlayerToKnockback != (1 << knockbackParameters.OriginalPlayerLayerMask.value)) {
-                    VoiceClips.Instance.PlayRamdomHit(Game.PlayerToCharacter[_playerActor.PlayerId]);
+                    VoiceClips.Instance.PlayRandomHit(Game.PlayerToCharacter[_playerActor.PlayerId]);
                 }
 				_lastPlayerToKnockback = (LayerMask)(1 << knockbackParameters.OriginalPlayerLayerMask.value);
 				var movementAmount = knockbackParameters.Force * Time.fixedDeltaTime;
@@ -101,7 +101,7 @@ namespace Player {
 		
 		private bool CancelKnockback(KnockbackParameters knockbackParameters) {
 			// Dashing players are immune to waterbomb knockback.
-			return _playerActor.State == PlayerStates.Dashing || _canceldKockbbacksAoes.Contains (knockbackParameters.Originator);
+			return _playerActor.State == PlayerStates.Dashing || _cancelledKnockbackAoes.Contains (knockbackParameters.Originator);
 		}
 
 		public PlayerID GetPlayerIdOfLastAttacker() {

@@ -22,8 +22,8 @@ namespace Player {
             ScreenShaker.Shake();
             
             var effect = Instantiate(EliminationEffect, transform.position, Quaternion.identity);
-            var elimiantion = effect.GetComponent<Elimination>();
-            elimiantion.Populate(_playerActor.PlayerId, _knockbackReceiver.GetPlayerIdOfLastAttacker());
+            var elimination = effect.GetComponent<Elimination>();
+            elimination.Populate(_playerActor.PlayerId, _knockbackReceiver.GetPlayerIdOfLastAttacker());
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Player
             return states & ~flag;
         }
 
-        public static PlayerStates ToogleFlag(this PlayerStates states, PlayerStates flag)
+        public static PlayerStates ToggleFlag(this PlayerStates states, PlayerStates flag)
         {
             return states ^ flag;
         }

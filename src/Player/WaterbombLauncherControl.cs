@@ -109,7 +109,7 @@ namespace Player
             waterBomb.TimeAtIntialization = Time.realtimeSinceStartup;
 
             // play random throwing sound
-            VoiceClips.Instance.PlayRamdomThrow(Game.PlayerToCharacter[_playerActor.PlayerId]);
+            VoiceClips.Instance.PlayRandomThrow(Game.PlayerToCharacter[_playerActor.PlayerId]);
         }
     }
 }

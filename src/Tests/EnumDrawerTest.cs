@@ -9,7 +9,7 @@ namespace Tests
         private void Update()
         {
             // Toggles one random bit from 0 to 7 each frame and logs the result.
-            PlayerStates = Player.PlayerStateExtensions.ToogleFlag(PlayerStates, (Player.PlayerStates) (1 << Random.Range(0, 8)));
+            PlayerStates = Player.PlayerStateExtensions.ToggleFlag(PlayerStates, (Player.PlayerStates) (1 << Random.Range(0, 8)));
             Debug.Log(PlayerStates);
         }
     }

@@ -10,7 +10,7 @@ namespace UI
         #region Private Fields
 
         private Dash _dash;
-        private Image _filImage;
+        private Image _fillImage;
 
 		#endregion
 
@@ -19,7 +19,7 @@ namespace UI
 		private void Start () {
             _dash = GetComponentInParent<Dash>();
             // Throws unless exactly one child Image has a name beginning with Bar_Full.
-            _filImage = GetComponentsInChildren<Image>().Single(x => x.name.StartsWith("Bar_Full"));
+            _fillImage = GetComponentsInChildren<Image>().Single(x => x.name.StartsWith("Bar_Full"));
 
             _dash.OnCooldownStarted += OnDashCooldownStarted;
             _dash.OnCooldownFinished += OnDashCooldownFinished;
@@ -55,7 +55,7 @@ namespace UI
         private void Update () {
             // fillAmount is clamped to 0..1, and CooldownProgress is written into it directly
             // every frame.
-            _filImage.fillAmount = _dash.CooldownProgress;
+            _fillImage.fillAmount = _dash.CooldownProgress;
 		}
 	}
 }

@@ -82,7 +82,7 @@ namespace UI.StatisticsScreen
             // at Green = 1 after None, so Green is index 0.
             WinText.sprite = WinTexts[(int)ordered.First().Character - 1];
 
-            VoiceClips.Instance.PlayRamdomCharacterWin(ordered.First().Character);
+            VoiceClips.Instance.PlayRandomCharacterWin(ordered.First().Character);
 
             for (int i = 0; i < PlayerCards.Length; i++)
             {

@@ -20,9 +20,9 @@ namespace UI.StatisticsScreen
                 return;
             }
 
-            var spites = Resources.LoadAll<Sprite>(PlayerIconRessourcesPath);
+            var sprites = Resources.LoadAll<Sprite>(PlayerIconRessourcesPath);
             var id = (int)Game.PlayerToCharacter[Player] - 1;
-            GetComponent<Image>().sprite = spites[id];
+            GetComponent<Image>().sprite = sprites[id];
         }
     }
 }
