@@ -75,7 +75,7 @@ public class DashKnockbackAoe : MonoBehaviour
     {
         // The mask value is compared directly with the layer index; objects on that layer are left
         // alone.
-        if (other.gameObject.layer == (int) _originalPlayerLayerMask)
+        if (other.gameObject.layer == _originalPlayerLayerMask)
         {
             return;
         }

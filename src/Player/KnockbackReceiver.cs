@@ -31,8 +31,8 @@ namespace Player {
         }
         // The last attacker is forgotten only once the player is grounded and no longer knocked
         // back.
-        if (_playerActor.State != PlayerStates.Knockbacked && _playerActor.State == PlayerStates.Grounded && !_setKnockbackLastPhysicsUpdate && _lastPlayerToKnockback != (LayerMask)0) {
-				_lastPlayerToKnockback = (LayerMask)0;
+        if (_playerActor.State != PlayerStates.Knockbacked && _playerActor.State == PlayerStates.Grounded && !_setKnockbackLastPhysicsUpdate && _lastPlayerToKnockback != 0) {
+				_lastPlayerToKnockback = 0;
 			}
 			_setKnockbackLastPhysicsUpdate = false;
         }
@@ -57,7 +57,7 @@ namespace Player {
                 VoiceClips.Instance.PlayRandomHit(Game.PlayerToCharacter[_playerActor.PlayerId]);
             }
 				// The layer index is turned into a one-bit mask; layer 9 becomes 1 << 9 = 512.
-				_lastPlayerToKnockback = (LayerMask)(1 << knockbackParameters.OriginalPlayerLayerMask.value);
+				_lastPlayerToKnockback = 1 << knockbackParameters.OriginalPlayerLayerMask.value;
 	        var movementAmount = knockbackParameters.Force * Time.fixedDeltaTime;
             var dx = transform.position.x - knockbackParameters.Point.x;
             var dz = transform.position.z - knockbackParameters.Point.z;
@@ -89,7 +89,7 @@ namespace Player {
                 if (_lastPlayerToKnockback != (1 << knockbackParameters.OriginalPlayerLayerMask.value)) {
                     VoiceClips.Instance.PlayRandomHit(Game.PlayerToCharacter[_playerActor.PlayerId]);
                 }
-				_lastPlayerToKnockback = (LayerMask)(1 << knockbackParameters.OriginalPlayerLayerMask.value);
+				_lastPlayerToKnockback = 1 << knockbackParameters.OriginalPlayerLayerMask.value;
 				var movementAmount = knockbackParameters.Force * Time.fixedDeltaTime;
 				// Dash knockback moves along the collision vector as given, without normalizing
 				// it.
